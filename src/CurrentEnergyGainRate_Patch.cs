@@ -29,6 +29,7 @@ namespace IdlePowerConsumption
             consumersList.Add(new Facilities(30));
 
             componentsList.Add(new CompGlower());
+            componentsList.Add(new CompAffectedByFacilities());
         }
 
         [HarmonyPrefix]

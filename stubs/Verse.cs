@@ -91,8 +91,7 @@ namespace Verse
 
     public enum TickerType
     {
-        Never,
-        Normal
+        Never
     }
 
     public class ThingDef

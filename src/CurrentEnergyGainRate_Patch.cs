@@ -52,9 +52,10 @@ namespace IdlePowerConsumption
                             // skipped.
                             if (!consumer.CheckComponents(compPowerTrader)) break;
 
-                            // A consumer reports exactly basePowerConsumption only when the device
-                            // is in use; any idle value counts as not in use.
-                            bool inUse = (power == compPowerTrader.Props.basePowerConsumption) ? true : false;
+                            // A consumer reports exactly basePowerConsumption, or twice it in an
+                            // active period, only when the device is in use; any idle value counts as
+                            // not in use.
+                            bool inUse = (power == compPowerTrader.Props.basePowerConsumption || power == compPowerTrader.Props.basePowerConsumption * 2f) ? true : false;
 
                             foreach (IComponent component in componentsList)
                             {

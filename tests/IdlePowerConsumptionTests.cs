@@ -98,6 +98,7 @@ public class IdlePowerConsumptionTests
     public void OpeningCommsFromTheConsolesCellGivesItTwiceItsRating()
     {
         Building byFaction = Program.Build<Building>(map, powerNet, "CommsConsole", 200f, 0);
+        Program.Add(byFaction, new CompGlower()).Props.glowRadius = 6f;
         Building byTradeShip = Program.Build<Building>(map, powerNet, "CommsConsole", 200f, 2);
         Building untouched = Program.Build<Building>(map, powerNet, "CommsConsole", 200f, 4);
 

@@ -55,7 +55,7 @@ namespace IdlePowerConsumption
                             // A consumer reports exactly basePowerConsumption, or twice it in an
                             // active period, only when the device is in use; any idle value counts as
                             // not in use.
-                            bool inUse = (power == compPowerTrader.Props.basePowerConsumption || power == compPowerTrader.Props.basePowerConsumption * 2f) ? true : false;
+                            bool inUse = power == compPowerTrader.Props.basePowerConsumption || power == compPowerTrader.Props.basePowerConsumption * 2f;
 
                             foreach (IComponent component in componentsList)
                             {

@@ -58,7 +58,7 @@ namespace IdlePowerConsumption
             }
             else if (building is Building_ResearchBench building_ResearchBench)
             {
-                CompPowerTrader compPowerTrader = (building as ThingWithComps).GetComp<CompPowerTrader>();
+                CompPowerTrader compPowerTrader = building_ResearchBench.GetComp<CompPowerTrader>();
                 // A research bench counts as in use when it draws its full rating, as set by this
                 // mod.
                 if (compPowerTrader.PowerOn && compPowerTrader.PowerOutput == -compPowerTrader.Props.basePowerConsumption) inUse = true;

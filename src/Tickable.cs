@@ -30,7 +30,7 @@ namespace IdlePowerConsumption
 
                     if (!Find.TickManager.Paused)
                     {
-                        data.IncreaseTicks(-1 * updateRate);
+                        data.IncreaseTicks(-updateRate);
                     }
                 }
                 else
